@@ -50,6 +50,6 @@ public class SplashLoading : MonoBehaviour
 		// Wait a second to allow all scripts to show.
 		yield return new WaitForSeconds( 1.0f );
 
-		Application.LoadLevel( SceneToLoad );
+		loadingOperation = Application.LoadLevelAsync( SceneToLoad );
 	}
 }

@@ -1,0 +1,6 @@
+public enum CarControlType{
+	Player,
+	Traffic,
+	Menu,
+	Opponent
+}

@@ -1,0 +1,6 @@
+public enum GameType
+{
+	Highway,
+	TwoWay,
+	OneOnOne
+}

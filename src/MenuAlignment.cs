@@ -1,0 +1,6 @@
+public enum MenuAlignment
+{
+	Left,
+	Center,
+	Right
+}
