@@ -24,7 +24,8 @@ public static class Scenes
 
 	static void MenuScene()
 	{
-		Managers( true );
+		// The interstitial asked for on the way back from a game shows here.
+		Managers( true ).interstitialShowOnStart = true;
 		MusicManager music = new GameObject( "Music" ).AddComponent<MusicManager>();
 		music.Music = new AudioClip( "Music" );
 
@@ -67,7 +68,7 @@ public static class Scenes
 	}
 
 	// GameInfo, the ads with analytics and MoreGamers, and the sounds, as every scene has them.
-	public static void Managers( bool sounds )
+	public static AdManager Managers( bool sounds )
 	{
 		GameInfo info = new GameObject( "Game Info" ).AddComponent<GameInfo>();
 		info.SelectedCar = CarNames[0];
@@ -83,12 +84,13 @@ public static class Scenes
 		new GameObject( "MoreGamers Listener" ).AddComponent<MoreGamersListener>();
 
 		if( !sounds )
-			return;
+			return adManager;
 		SoundManager sound = new GameObject( "Sound" ).AddComponent<SoundManager>();
 		sound.Click = new AudioClip( "Click" );
 		sound.Siren = new AudioClip( "Siren" );
 		sound.Coin = new AudioClip( "Coin" );
 		sound.Crashes = new[] { new AudioClip( "Crash 1" ), new AudioClip( "Crash 2" ) };
+		return adManager;
 	}
 
 	public static GameObject NewMenu( string name )

@@ -38,9 +38,9 @@ public static class Go
 /// <summary>
 /// Runs the tweens, one step a frame.
 /// </summary>
-public class GoDriver : MonoBehaviour
+internal class GoDriver : MonoBehaviour
 {
-	public List<GoTween> Tweens = new List<GoTween>();
+	internal List<GoTween> Tweens = new List<GoTween>();
 
 	private void Update()
 	{
