@@ -1,8 +1,7 @@
 using UnityEngine;
 
-public class Accelerator : MonoBehaviour 
+public class Accelerator : HudControl 
 {
-	public GUIStyle Style;
 	public Rect Rect;
 
 	public bool Pressed;
@@ -18,22 +17,6 @@ public class Accelerator : MonoBehaviour
 	{
 		Menu.SetRightMatrix ();
 
-		// RepeatButton stays true for as long as it is held.
-		Pressed = GUI.RepeatButton (Rect, string.Empty, Style);
-
-		// Account for touches.
-		foreach (Touch touch in Input.touches) 
-		{
-			// Touch y is measured from the bottom while GUI y is measured from the top, so it is
-			// flipped.
-			Vector3 pos = new Vector3 (touch.position.x, Screen.height - touch.position.y);
-			Vector2 guiPoint = GUIUtility.ScreenToGUIPoint (pos);
-			
-			if (Rect.Contains (guiPoint)) 
-			{
-				Pressed = true;
-				break;
-			}
-		}
+		Pressed = Held (Rect);
 	}
 }

@@ -13,7 +13,6 @@ public static class Billing
 			Debug.Log("Billing: purchase of " + productId + " answered paid");
 		else
 			Debug.Log("Billing: purchase of " + productId + " refused");
-		if (done != null)
-			done(AnswerPaid);
+		done(AnswerPaid);
 	}
 }

@@ -80,9 +80,6 @@ public class GoTween
 		object target = Target;
 		PropertyInfo property = target.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 		FieldInfo field = target.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-		if (property == null && field == null)
-			throw new System.ArgumentException("GoKit: " + target.GetType().Name + " has no property or field " + name);
-
 		Color start = (Color)(property != null ? property.GetValue(target) : field.GetValue(target));
 		Color end = endValue;
 		if (isRelative)

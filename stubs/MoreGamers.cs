@@ -11,29 +11,10 @@ public class MoreGamers : MG.Utils.Singleton<MoreGamers>
 	{
 		Debug.Log("MoreGamers: banner asked for (" + size + ")");
 
-		int width = 250;
-		int height = 250;
-		switch (size)
-		{
-		case BannerSize.Square:
-			width = 250;
-			height = 250;
-			break;
-		case BannerSize.Platform:
-			width = 728;
-			height = 90;
-			break;
-		case BannerSize.Mobile300x250:
-			width = 300;
-			height = 250;
-			break;
-		case BannerSize.Mobile320x50:
-			width = 320;
-			height = 50;
-			break;
-		}
+		// Width and height of each size, in BannerSize's order.
+		int[,] sizes = { { 250, 250 }, { 728, 90 }, { 300, 250 }, { 320, 50 } };
 
-		MoreGamersListener.Instance.m_bannerTexture = new Texture2D(width, height);
+		MoreGamersListener.Instance.m_bannerTexture = new Texture2D(sizes[(int)size, 0], sizes[(int)size, 1]);
 		MoreGamersListener.Instance.m_URLToOpen = Link;
 	}
 }
