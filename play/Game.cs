@@ -58,7 +58,7 @@ public static class Game
 		track.MaximumTrafficCarsToSpawn = 3;
 		track.StartingTrafficCarSpawnChance = 0.3f;
 		track.EndingTrafficCarSpawnChance = 0.6f;
-		track.TrafficDespawnDistance = 60;
+		track.TrafficDespawnDistance = 120;
 
 		GameObject hud = new GameObject( "HUD" );
 		hud.AddComponent<Siren>().Rect = new Rect( 20, 20, 100, 100 );
