@@ -8,8 +8,6 @@ namespace UnityEngine
 	public enum ForceMode
 	{
 		Force,
-		Acceleration,
-		Impulse,
 		VelocityChange
 	}
 
@@ -25,10 +23,6 @@ namespace UnityEngine
 		{
 			if( mode == ForceMode.Force )
 				velocity += force / mass * Time.fixedDeltaTime;
-			else if( mode == ForceMode.Acceleration )
-				velocity += force * Time.fixedDeltaTime;
-			else if( mode == ForceMode.Impulse )
-				velocity += force / mass;
 			else
 				velocity += force;
 		}
