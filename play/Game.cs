@@ -9,7 +9,8 @@ public static class Game
 		Scenes.Managers( true );
 
 		GameObject pauseMenu = Scenes.NewMenu( "Pause Menu" );
-		PauseMenuButton quit = Scenes.Child( Scenes.NewScreen( pauseMenu, "Pause" ).gameObject, "Quit", 0 ).AddComponent<PauseMenuButton>();
+		MenuScreen pause = Scenes.NewScreen( pauseMenu, "Pause" );
+		PauseMenuButton quit = Scenes.Child( pause.gameObject, "Quit", 0 ).AddComponent<PauseMenuButton>();
 		quit.Text = "Quit";
 		quit.Position = new Rect( 300, 200, 200, 60 );
 		quit.Alignment = MenuAlignment.Center;
@@ -18,7 +19,7 @@ public static class Game
 		manager.RobbersFactor = 100;
 		manager.FlashTime = 2;
 		manager.MenuScene = "Menu";
-		manager.PauseScreen = pauseMenu.GetComponentsInChildren<MenuScreen>()[0];
+		manager.PauseScreen = pause;
 
 		EffectsManager effects = new GameObject( "Effects" ).AddComponent<EffectsManager>();
 		effects.SparkPrefab = EngineHost.Prefab( "Sparks" );

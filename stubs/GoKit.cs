@@ -101,14 +101,11 @@ public class GoTween
 	public bool Step(float dt)
 	{
 		// A destroyed engine object compares equal to null.
-		Object unityTarget = Target as Object;
-		if (Target == null || (Target is Object && unityTarget == null))
+		if (Target is Object engineObject && !engineObject)
 			return false;
 
 		Elapsed += dt;
-		float k = Duration > 0.0f ? Elapsed / Duration : 1.0f;
-		if (k > 1.0f)
-			k = 1.0f;
+		float k = Duration > 0.0f ? Mathf.Clamp01(Elapsed / Duration) : 1.0f;
 		foreach (System.Action<float> setter in setters)
 			setter(k);
 		return k < 1.0f;

@@ -59,11 +59,6 @@ namespace UnityEngine
 			return ints.TryGetValue( key, out int value ) ? value : defaultValue;
 		}
 
-		public static int GetInt( string key )
-		{
-			return GetInt( key, 0 );
-		}
-
 		public static void SetInt( string key, int value )
 		{
 			ints[key] = value;

@@ -60,9 +60,7 @@ namespace UnityEngine
 			}
 			foreach( GameObject go in objects.ToArray() )
 				if( go.InScene )
-					foreach( Component c in go.components.ToArray() )
-						if( c is MonoBehaviour b && !b.awoken )
-							Wake( b );
+					Wake( go );
 		}
 
 		public static void Seed( int seed )
@@ -286,8 +284,7 @@ namespace UnityEngine
 		private static void Broadcast( string message )
 		{
 			foreach( MonoBehaviour b in Live( true ) )
-				if( b )
-					Send( b, message, null );
+				Send( b, message, null );
 		}
 
 		// Start comes before the first Update of each behaviour.

@@ -193,7 +193,7 @@ namespace UnityEngine
 				}
 			}
 			touching = now;
-			foreach( GameObject go in EngineHost.objects.ToArray() )
+			foreach( GameObject go in EngineHost.objects )
 			{
 				Rigidbody body = go.InScene ? go.GetComponent<Rigidbody>() : null;
 				if( body == null )
