@@ -176,15 +176,18 @@ namespace UnityEngine
 		internal static void Step( float dt )
 		{
 			List<Collider> colliders = Colliders( ~0 );
+			// Each collider's body and world box, read once for the step.
+			List<Rigidbody> bodies = colliders.ConvertAll( c => c.attachedRigidbody );
+			List<Bounds> boxes = colliders.ConvertAll( c => c.bounds );
 			Dictionary<(GameObject, GameObject), bool> now = new Dictionary<(GameObject, GameObject), bool>();
 			for( int i = 0; i < colliders.Count; i++ )
 			{
 				for( int j = i + 1; j < colliders.Count; j++ )
 				{
 					Collider a = colliders[i], b = colliders[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody ra = bodies[i], rb = bodies[j];
 					GameObject ga = ra ? ra.gameObject : a.gameObject, gb = rb ? rb.gameObject : b.gameObject;
-					if( ( !ra && !rb ) || ga == gb || now.ContainsKey( ( ga, gb ) ) || !a.bounds.Intersects( b.bounds ) )
+					if( ( !ra && !rb ) || ga == gb || now.ContainsKey( ( ga, gb ) ) || !boxes[i].Intersects( boxes[j] ) )
 						continue;
 					now[( ga, gb )] = true;
 					string message = touching.ContainsKey( ( ga, gb ) ) || touching.ContainsKey( ( gb, ga ) ) ? "OnCollisionStay" : "OnCollisionEnter";
