@@ -191,8 +191,8 @@ namespace UnityEngine
 						continue;
 					now[( ga, gb )] = true;
 					string message = touching.ContainsKey( ( ga, gb ) ) || touching.ContainsKey( ( gb, ga ) ) ? "OnCollisionStay" : "OnCollisionEnter";
-					EngineHost.Send( ga, message, Contact( a, ra, b, rb, gb ) );
-					EngineHost.Send( gb, message, Contact( b, rb, a, ra, ga ) );
+					EngineHost.Send( ga, message, Contact( boxes[i], ra, boxes[j], b, rb, gb ) );
+					EngineHost.Send( gb, message, Contact( boxes[j], rb, boxes[i], a, ra, ga ) );
 				}
 			}
 			touching = now;
@@ -207,11 +207,10 @@ namespace UnityEngine
 			}
 		}
 
-		// What one body is told of the other: the normal is the axis of least overlap, pointing
-		// from the other body towards this one.
-		private static Collision Contact( Collider self, Rigidbody selfBody, Collider other, Rigidbody otherBody, GameObject otherObject )
+		// What one body is told of the other, from the step's boxes: the normal is the axis of least
+		// overlap, pointing from the other body towards this one.
+		private static Collision Contact( Bounds a, Rigidbody selfBody, Bounds b, Collider other, Rigidbody otherBody, GameObject otherObject )
 		{
-			Bounds a = self.bounds, b = other.bounds;
 			Vector3 min = Vector3.Max( a.min, b.min ), max = Vector3.Min( a.max, b.max );
 			Vector3 overlap = max - min, away = a.center - b.center;
 			Vector3 normal = overlap.x <= overlap.y && overlap.x <= overlap.z ? new Vector3( Mathf.Sign( away.x ), 0, 0 )
