@@ -50,12 +50,12 @@ public class AdManager : MonoBehaviour {
                 MG.Utils.Singleton<MoreGamers>.Instance.banner(MG.Enums.BannerSize.Platform);
         }
 
-		// A second call while the banner is up goes to the else branch and removes it, so this
-		// toggles rather than re-shows.
+		// A second call while the banner is up leaves it shown; with banners disabled, any banner
+		// is removed.
 		if(bannerEnabled && !bannerShown){
 			bannerShown = true;
 			AdMob.createBanner(iosBannerUnitId, androidBannerUnitId, bannerType, bannerLocation);
-		} else {
+		} else if(!bannerEnabled){
 			AdMob.destroyBanner();
 		}
 	}

@@ -313,7 +313,7 @@ public class Car : MonoBehaviour{
 		
 		//Animate steering roll
 		{
-			float angle=AngleOffset+Steering*SteeringRollChange*Mathf.Clamp01(AbsoluteSpeed/MaximumSteeringSpeed)*Direction;
+			float angle=Steering*SteeringRollChange*Mathf.Clamp01(AbsoluteSpeed/MaximumSteeringSpeed)*Direction;
 			float newAngleZ=Mathf.LerpAngle(Model.transform.localEulerAngles.z,angle,SteeringRollChangeTime*Time.deltaTime);
 			Model.transform.localEulerAngles=new Vector3(Model.transform.localEulerAngles.x,Model.transform.localEulerAngles.y,newAngleZ);
 		}

@@ -146,7 +146,7 @@ public class TrafficCar : MonoBehaviour
 
 		while (Mathf.Abs(transform.position.x - next) > 0.05f)
 		{
-			if (crashed)
+			if (crashed || GameManager.Instance.GameOver)
 			{
 				turning = false;
 				yield break;

@@ -40,6 +40,8 @@ public class ServiceTests : GameTest
 		Assert.Equal( 1, Count( "MoreGamers: banner asked for (Square)" ) );
 		Assert.Equal( 1, Count( "AdMob: banner created (banner_320x50, topRight" ) );
 		Assert.Equal( 1, Count( "AdMob: interstitial requested (android interstitial" ) );
+		AdManager.Instance.ShowBanner();
+		Assert.Equal( 0, Count( "AdMob: banner destroyed" ) );
 		EngineHost.Frames( 70 );
 		Assert.Equal( 0, Count( "AdMob: interstitial shown" ) );
 

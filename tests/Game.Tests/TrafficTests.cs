@@ -62,6 +62,9 @@ public class TrafficTests : GameTest
 		Assert.Equal( Car.RobberInstance.transform.position.x, RobberMark.Instance.transform.position.x );
 		Assert.All( cars, c => Assert.Equal( type == GameType.TwoWay && c.transform.position.x < 0, c.ReverseDirection ) );
 		Assert.All( cars, c => Assert.Equal( c.Direction, Mathf.Sign( c.Speed ) ) );
+		// Reversed cars face back but stay on their wheels.
+		EngineHost.Frames( 30 );
+		Assert.All( cars, c => Assert.True( c.Model.transform.up.y > 0.9f ) );
 	}
 
 	[Fact]
