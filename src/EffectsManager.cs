@@ -13,7 +13,7 @@ public class EffectsManager : MonoBehaviour {
     
     public void SpawnSparks (Vector3 position)
     {
-        GameObject newGameObject = (GameObject)Instantiate(SparkPrefab, position, Quaternion.identity);
+        GameObject newGameObject = Instantiate(SparkPrefab, position, Quaternion.identity);
         // Keeps the prefab name instead of Unity's "(Clone)" suffix.
         newGameObject.name = SparkPrefab.name;
         newGameObject.transform.parent = transform;
@@ -23,7 +23,7 @@ public class EffectsManager : MonoBehaviour {
     {
         // Placed 6 units along world forward from the car and parented to it, so it moves with the
         // car.
-        GameObject newGameObject = (GameObject)Instantiate(ScorePrefab, car.transform.position + (Vector3.forward * 6), Quaternion.identity);
+        GameObject newGameObject = Instantiate(ScorePrefab, car.transform.position + (Vector3.forward * 6), Quaternion.identity);
         newGameObject.name = ScorePrefab.name;
         newGameObject.transform.parent = car.transform;
     }

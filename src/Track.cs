@@ -99,7 +99,7 @@ public class Track : MonoBehaviour
             }
         }
         // Spawn the player
-        Player = Instantiate(selectedPlayerCarPrefab.gameObject, new Vector3(GetLanePosition(CarSpawnLane), 0, CarSpawnDistance), Quaternion.identity).GetComponent<Car>();
+        Player = Instantiate(selectedPlayerCarPrefab, new Vector3(GetLanePosition(CarSpawnLane), 0, CarSpawnDistance), Quaternion.identity).GetComponent<Car>();
         Player.Control = CarControlType.Player;
         Player.name = "Player";
         Player.transform.parent = transform;

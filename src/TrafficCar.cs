@@ -112,7 +112,7 @@ public class TrafficCar : MonoBehaviour
 		{
 			// In TwoWay the two middle lanes only move right. With 4 lanes these are lanes 1 and
 			// 2.
-			if (lane == (int)(Mathf.CeilToInt(Track.Instance.LaneNumber / 2.0f - 1.0f)) || lane == Mathf.CeilToInt(Track.Instance.LaneNumber / 2.0f))
+			if (lane == Mathf.CeilToInt(Track.Instance.LaneNumber / 2.0f - 1.0f) || lane == Mathf.CeilToInt(Track.Instance.LaneNumber / 2.0f))
 			{
 				side = 1.0f;
 			}
