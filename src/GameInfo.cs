@@ -13,7 +13,7 @@ public class GameInfo : MonoBehaviour
 		// Every change is written to PlayerPrefs at once.
 		set {
 			controlType = value;
-			PlayerPrefs.SetInt("control_type", (int)value);
+			PlayerPrefs.SetInt(PlayerPrefsKeys.ControlType, (int)value);
 			PlayerPrefs.Save();
 		}
 	}
@@ -38,9 +38,9 @@ public class GameInfo : MonoBehaviour
 		{
 			Instance = this;
 			DontDestroyOnLoad (gameObject);
-			// Defaults to 2 when nothing is saved. Going through the setter writes that value
+			// Defaults to Tilt when nothing is saved. Going through the setter writes that value
 			// back.
-			ControlType = (PlayerControlType)PlayerPrefs.GetInt("control_type", 2);
+			ControlType = (PlayerControlType)PlayerPrefs.GetInt(PlayerPrefsKeys.ControlType, (int)PlayerControlType.Tilt);
 		}
 	}
 }

@@ -2,6 +2,5 @@ public enum PlayerControlType
 {
 	Keyboard,
 	Touch,
-	// Saved by number: GameInfo's default of 2 is Tilt.
 	Tilt
 }
