@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 7 (driving), 8 (track) and 13 (car audio), and the input shaping rule.
+// Driving, the track and car audio, and the input shaping rule.
 public class DrivingTests : GameTest
 {
 	// gas 1 accelerates, -1 brakes; steer -1 left, 1 right; each control type has its own inputs.

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-6: splash, menus, options, store, MoreGamers and the settings kept across scenes.
+// Splash, menus, options, store, MoreGamers and the settings kept across scenes.
 public class MenuTests : GameTest
 {
 	static Menu OpenMenu( string screen )

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// Jobs 14-16: pause, ads and analytics.
+// Pause, ads and analytics.
 public class ServiceTests : GameTest
 {
 	int Count( string line )

@@ -38,7 +38,7 @@ static class Road
 	}
 }
 
-// Jobs 9 (traffic), 10 (opponent), 11 (siren and robbers), 12 (crashes) and their rules.
+// Traffic, the opponent, the siren and robbers, crashes, and their rules.
 public class TrafficTests : GameTest
 {
 	[Theory]
